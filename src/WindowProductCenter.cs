@@ -29,6 +29,7 @@ public class WindowProductCenter : BaseWindow
     [HideInInspector]
     string _curSearchStr = string.Empty;
     List<GoodsCommonItemModel> _curGoodList;
+    List<GoodsCommonItemModel> _showGoodList;
     public List<GoodsCommonItemModel> CurGoodList
     {
         get { return _curGoodList; }
@@ -223,21 +224,18 @@ public class WindowProductCenter : BaseWindow
         {
             _curGoodList = goodList;
         }
-        // The wrap content indexes downward from 0, so a list of 12 gives indices -12 to 0; the
-        // count comes from _curGoodList, which in favourites mode is the stored list rather than
-        // goodList.
-        _goodsContent.minIndex = -_curGoodList.Count;
+        _showGoodList = goodList;
+        // The wrap content indexes downward from 0, so a list of 12 gives indices -12 to 0.
+        _goodsContent.minIndex = -goodList.Count;
         _goodsContent.maxIndex = 0;
         _goodsContent.InitializeProducts(goodList, callback);
-        // The item callback reads _curGoodList, not the list passed in, so in favourites mode rows
-        // are filled from the stored list.
         _goodsContent.onInitializeItem = InitializeItem;
     }
 
     void InitializeItem(Transform go, int realIndex)
     {
-        // realIndex indexes straight into _curGoodList, so it must stay within that list's range.
-        go.GetComponent<ProductPrefab>().Produt = _curGoodList[realIndex];
+        // realIndex indexes straight into the shown list, so it must stay within that list's range.
+        go.GetComponent<ProductPrefab>().Produt = _showGoodList[realIndex];
     }
 
     void OnDownloadButtonClick(WindowWidget eventObj)
