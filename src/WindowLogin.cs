@@ -21,8 +21,7 @@ public class WindowLogin : BaseWindow
 
     void OnLoginButtonClick(WindowWidget eventObj)
     {
-        bool keepPassword = GameUtility.FindChild(this.transform, "Keep_Toggle").GetComponent<UIToggle>().value;
-        ModelManager.OnLogin(GetInputValue("Account_Input"), GetInputValue("Password_Input"), keepPassword, delegate (KeyValuePair<bool, TokenResponseModel> tokenKV)
+        ModelManager.OnLogin(GetInputValue("Account_Input"), GetInputValue("Password_Input"), GetComponentInChildren<UIToggle>().value, delegate (KeyValuePair<bool, TokenResponseModel> tokenKV)
         {
             if (tokenKV.Key)
             {

@@ -103,6 +103,10 @@ public class JobTests
         Act("ProductCenter_Button");
         Act("Download_Button");
         Assert.EndsWith(Configuration.Prompts[PromptID.ReminderWifi], Names("UIRoot"));
+        Act("No_Button");
+        Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+        Act("Download_Button");
+        Assert.EndsWith(Configuration.Prompts[PromptID.ReminderWifiNull], Names("UIRoot"));
         Act("Yes_Button");
         Assert.EndsWith("42%", Names("Download_Container"));
         Act();

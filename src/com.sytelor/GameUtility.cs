@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -7,15 +8,7 @@ public static class GameUtility
 {
     public static GameObject FindChild(Transform parent, string name)
     {
-        foreach (Transform child in parent.children)
-        {
-            GameObject found = child.gameObject.name == name ? child.gameObject : FindChild(child, name);
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return null;
+        return parent.children.Select(child => child.gameObject.name == name ? child.gameObject : FindChild(child, name)).FirstOrDefault(found => found != null);
     }
 
     public static void LabelWarp(UILabel label, string text)

@@ -13,10 +13,7 @@ public class MultipleWrapContent : MonoBehaviour
 
     public void InitializeProducts(List<GoodsCommonItemModel> products, Action callback)
     {
-        foreach (Transform item in transform.children.ToArray())
-        {
-            Destroy(item.gameObject);
-        }
+        Array.ForEach(transform.children.ToArray(), item => Destroy(item.gameObject));
         GameObject prefab = Resources.Load<GameObject>("UI/ProductPrefab");
         products.ForEach(product => Instantiate(prefab, transform));
         _isInitialized = false;
