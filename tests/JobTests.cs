@@ -51,6 +51,8 @@ public class JobTests
         Act("Password_Input", password);
         Act("Keep_Toggle");
         Act("Login_Button");
+        Engine.Find("ProductCenter_Button")?.SendMessage("OnClick");
+        Act();
     }
 
     [Fact]
@@ -87,7 +89,6 @@ public class JobTests
     public void ListAndSearch()
     {
         Login("bob", "bob123");
-        Act("ProductCenter_Button");
         Act("Search_Input", "sofa");
         Assert.Equal("Leather Sofa,Corner Sofa", Names("Good_WrapContent"));
         Act("Search_Input", "chair");
@@ -100,7 +101,6 @@ public class JobTests
     public void Download()
     {
         Login("bob", "bob123");
-        Act("ProductCenter_Button");
         Act("Download_Button");
         Assert.EndsWith(Configuration.Prompts[PromptID.ReminderWifi], Names("UIRoot"));
         Act("No_Button");
@@ -119,7 +119,6 @@ public class JobTests
     public void Favorites()
     {
         Login("alice", "alice123");
-        Act("ProductCenter_Button");
         Act("Collect_Button");
         Assert.Equal("Leather Sofa,Oak Table", Names("Good_WrapContent"));
         ModelInfo.Token = null;
@@ -133,7 +132,6 @@ public class JobTests
     public void CategoriesBackAndLogout()
     {
         Login("bob", "bob123");
-        Act("ProductCenter_Button");
         Act("Series_Button");
         Act("Category_1");
         Assert.Contains(",Sofa,", Names("WindowID_ProductCenter"));

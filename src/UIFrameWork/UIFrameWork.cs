@@ -41,16 +41,6 @@ public abstract class BaseWindow : MonoBehaviour
     }
 }
 
-public class WindowWidget : MonoBehaviour
-{
-    public System.Action<WindowWidget> OnMouseClick;
-
-    void OnClick()
-    {
-        OnMouseClick?.Invoke(this);
-    }
-}
-
 public class WindowManager
 {
     public static readonly WindowManager Instance = new WindowManager();

@@ -32,11 +32,3 @@ public class MultipleWrapContent : MonoBehaviour
         _isInitialized = true;
     }
 }
-
-public class ProductPrefab : MonoBehaviour
-{
-    public GoodsCommonItemModel Produt
-    {
-        set { GetComponent<UILabel>().text = value.goods_name; }
-    }
-}
