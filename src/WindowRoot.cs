@@ -49,7 +49,7 @@ public class WindowRoot : MonoBehaviour
         }
     }
 
-    static void AutoLogin()
+    void AutoLogin()
     {
         // The stored credentials are read three times, once for each field.
         ModelManager.OnLogin(LoginInfo.Read().Account, LoginInfo.Read().Password, LoginInfo.Read().KeepPassword, delegate (KeyValuePair<bool, TokenResponseModel> tokenKV)
@@ -81,6 +81,7 @@ public class WindowRoot : MonoBehaviour
                         {
                             PopupsManager.ShowToastShortTime(storeKV.Value.errmsg);
                         }
+                        CoroutineManager.Excute(LoadLogin());
                     }
                 }, false);
             }
@@ -96,6 +97,7 @@ public class WindowRoot : MonoBehaviour
                 {
                     PopupsManager.ShowAlert(Configuration.Prompts[PromptID.FailureLogin], "知道了");
                 }
+                CoroutineManager.Excute(LoadLogin());
                 return;
             }
         });

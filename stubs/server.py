@@ -4,7 +4,7 @@ from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import parse_qsl
 
 DATA = json.load(open(os.path.join(os.path.dirname(__file__), 'data.json'), encoding='utf-8'))
-BLANK = base64.b64decode('R0lGODlhAQABAIAAAAAAAP///yH5BAEAAAAALAAAAAABAAEAAAIBRAA7')  # every asset's art: a blank 1x1 GIF
+BLANK = base64.b64decode('R0lGODlhAQABAIAAAAAAAP///yH5BAEAAAAALAAAAAABAAEAAAIBRAA7')
 TOKENS = {}
 
 
@@ -30,7 +30,7 @@ class Handler(BaseHTTPRequestHandler):
         self.send(**answers[route])
 
     def send(self, body=None, **fields):
-        body = body or json.dumps(dict({'errcode': 0, 'errmsg': ''}, **fields), ensure_ascii=False).encode()
+        body = body or json.dumps(dict({'errcode': 0, 'errmsg': ''}, **fields)).encode()
         self.send_response(200)
         self.end_headers()
         self.wfile.write(body)

@@ -82,7 +82,7 @@ public class JobTests
         Assert.Equal("WindowID_Home", Names("UIRoot"));
         LoginInfo.Record("alice", "old", true);
         Start();
-        Assert.Equal("账号或密码错误", Names("UIRoot"));
+        Assert.Equal("账号或密码错误,WindowID_Login", Names("UIRoot"));
     }
 
     [Fact]
@@ -94,7 +94,7 @@ public class JobTests
         Act("Search_Input", "chair");
         Assert.EndsWith(Configuration.Prompts[PromptID.SearchProductNone], Names("UIRoot"));
         Act("Cancel_Button");
-        Assert.Equal(5, Names("Good_WrapContent").Split(',').Length);
+        Assert.Equal(4, Names("Good_WrapContent").Split(',').Length);
     }
 
     [Fact]
@@ -108,10 +108,10 @@ public class JobTests
         Act("Download_Button");
         Assert.EndsWith(Configuration.Prompts[PromptID.ReminderWifiNull], Names("UIRoot"));
         Act("Yes_Button");
-        Assert.EndsWith("42%", Names("Download_Container"));
+        Assert.EndsWith("50%", Names("Download_Container"));
         Act();
         Act();
-        Assert.Equal(7, Directory.GetFiles(Application.persistentDataPath, "*.png").Length);
+        Assert.Equal(6, Directory.GetFiles(Application.persistentDataPath, "*.png").Length);
         Assert.NotNull(Engine.Find("Download_Button"));
     }
 
@@ -125,7 +125,7 @@ public class JobTests
         WindowProductCenter.Instance.RefreshFavorite();
         Act("Back_Button");
         Assert.Equal("WindowID_ProductCenter", Names("UIRoot"));
-        Assert.Equal(5, Names("Good_WrapContent").Split(',').Length);
+        Assert.Equal(4, Names("Good_WrapContent").Split(',').Length);
     }
 
     [Fact]

@@ -36,7 +36,7 @@ public static class ModelManager
     public static List<T> GetList<T>(string path)
     {
         KeyValuePair<bool, ListResponseModel<T>> listKV = ModelInfo.Request<ListResponseModel<T>>(path, string.Empty);
-        return listKV.Key ? listKV.Value.data : new List<T>();
+        return (listKV.Key ? listKV.Value.data : null) ?? new List<T>();
     }
 
     public static void Logout()
